@@ -29,6 +29,13 @@ using UnityEngine;
 		public static int game_has_w4 = 0;
 		[NonSerialized]
 		public static int game_has_w5 = 0;
+		// Set by b52_hp.OnGUI: a bomber's health bar is shown, and where.
+		[NonSerialized]
+		public static bool enemy_flag;
+		[NonSerialized]
+		public static Vector2 pos;
+		[NonSerialized]
+		public static float height;
 		
 		public  GUISkin skin;
 		
