@@ -88,7 +88,7 @@ public static class Scenes
 		GameObject go = Prefab("Robot", "Enemy");
 		With<CharacterController>(go, c => c.size = V(1, 2, 1));
 		With<Animation>(go, a => a.AddClip(new AnimationClip { length = 1 }, "shoot"));
-		With<RocketLauncher>(Make("Launcher", V(0, 1, 0.5f), go.transform), l => l.projectile = missile);
+		With<RocketLauncher>(Make("Launcher", V(0, 1, 0.5f), go.transform), l => { l.projectile = missile; l.reloadTime = 4; });
 		With<Enemy02Damage>(go, e => e.deadReplacement = wreck);
 		With<ai>(go);
 		return go.transform;
@@ -101,7 +101,7 @@ public static class Scenes
 		var wheels = new Transform[4];
 		for (int i = 0; i < 4; i++)
 			wheels[i] = Make("Wheel" + (i + 1), V(i % 2 == 0 ? -1.5f : 1.5f, -0.5f, i < 2 ? 1.5f : -1.5f), go.transform).transform;
-		With<RocketLauncher>(Make("Launcher", V(0, 1, 2), go.transform), l => { l.projectile = missile; l.reloadTime = 2; });
+		With<RocketLauncher>(Make("Launcher", V(0, 1, 2), go.transform), l => { l.projectile = missile; l.reloadTime = 4; });
 		if (cannon) With<fire1Script>(Make("Cannon", V(0, 1.5f, 3), go.transform), f => { f.projectile = missile; f.xyz = 3; f.speed = 20; });
 		With<Enemy02Damage>(go, e => { e.playerlive = 600; e.playscore = 30; e.deadReplacement = wreck; });
 		With<armycar_move>(go, m => { m.wheel1 = wheels[0]; m.wheel2 = wheels[1]; m.wheel3 = wheels[2]; m.wheel4 = wheels[3]; });
@@ -128,7 +128,10 @@ public static class Scenes
 		GameObject mcarBlast = Explosion<McarExplosion>("McarExplosion");
 		GameObject wreck = Prefab("Wreck");
 		With<Rigidbody>(wreck);
-		Rigidbody missile = Projectile<Missile>("Missile", m => m.explosion = t90Blast);
+		// The enemies' missiles blow up with a fifth of the base's explosion damage.
+		GameObject missileBlast = Explosion<T90Explosion>("MissileExplosion");
+		missileBlast.GetComponent<T90Explosion>().explosionDamage = 20;
+		Rigidbody missile = Projectile<Missile>("Missile", m => m.explosion = missileBlast);
 		Rigidbody rocket = Projectile<Rocket>("Rocket", r => r.explosion = robotBlast);
 		Rigidbody samMissile = Projectile<aamilse>("SamMissile", m => m.explosion = mcarBlast);
 
@@ -190,7 +193,7 @@ public static class Scenes
 		Transform mcar = Vehicle("Mcar", false, missile, wreck.transform);
 		Transform apc = Vehicle("APC", false, missile, wreck.transform);
 		// Carriers fly on along z and drop their formation past z 120, one after another.
-		foreach (Vector3 at in new[] { V(5, 20, -40), V(40, 20, -200), V(5, 20, -500), V(40, 20, -800) })
+		foreach (Vector3 at in new[] { V(5, 20, -40), V(40, 20, -200), V(5, 20, -500) })
 			With<ship_move>(Make("Carrier", at), s => { s.robots = robot; s.t90s = t90; s.mcars = mcar; s.apcs = apc; });
 
 		GameObject bomber = Aircraft("Bomber", V(10, 12, 400), 30, mcarBlast.transform, wreck.transform);

@@ -196,6 +196,9 @@ using UnityEngine;
 			
 			game_pause = false;
 			
+			// The clock restarts with each battle.
+			game_time = game_thistime;
+			
 			game_victory = false;
 			
 			game_over = false;

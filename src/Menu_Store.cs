@@ -178,11 +178,10 @@ public class Menu_Store : MonoBehaviour
 		gunordefense = true;
 		// The default of 200 gold applies only when no score has been saved yet.
 		CountDisplay.game_score = PlayerPrefs.GetInt("game_score", 200);
-		// Weapons 1 to 3 count as owned on every entry; only weapons 4 and 5 come from saved
-		// state, even though all five flags are written on exit.
+		// Weapon 1 counts as owned on every entry; weapons 2 to 5 come from saved state.
 		CountDisplay.game_has_w1 = 1;
-		CountDisplay.game_has_w2 = 1;
-		CountDisplay.game_has_w3 = 1;
+		CountDisplay.game_has_w2 = PlayerPrefs.GetInt("game_has_w2", 0);
+		CountDisplay.game_has_w3 = PlayerPrefs.GetInt("game_has_w3", 0);
 		CountDisplay.game_has_w4 = PlayerPrefs.GetInt("game_has_w4", 0);
 		CountDisplay.game_has_w5 = PlayerPrefs.GetInt("game_has_w5", 0);
 		CountDisplay.cursecurity_gun = PlayerPrefs.GetInt("cursecurity_gun", 0);
