@@ -27,6 +27,7 @@ public static class Scenes
 		var go = new GameObject(name) { tag = tag };
 		go.transform.parent = parent;
 		go.transform.localPosition = localPosition;
+		go.transform.localRotation = Quaternion.identity;
 		return go;
 	}
 
