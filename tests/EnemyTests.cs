@@ -11,24 +11,6 @@ public class EnemyTests
 		return GameObject.Find("Carrier").GetComponent<ship_move>();
 	}
 
-	static GameObject Still(Transform prefab, Vector3 at)
-	{
-		GameObject unit = Play.Spawn(prefab, at);
-		Play.Frames(1);
-		unit.transform.position = at;
-		foreach (MonoBehaviour b in new MonoBehaviour[] { unit.GetComponent<ai>(), unit.GetComponent<armycar_move>() })
-			if (b) b.enabled = false;
-		return unit;
-	}
-
-	static GameObject Wall(Vector3 at)
-	{
-		var wall = new GameObject("Wall");
-		wall.AddComponent<Collider>().size = new Vector3(20, 20, 1);
-		wall.transform.position = at;
-		return wall;
-	}
-
 	[Fact]
 	public void CarriersDropTheirLevelsFormationPastZ120()
 	{
@@ -62,20 +44,25 @@ public class EnemyTests
 		GameObject far = Play.Spawn(carrier.robots, new Vector3(10, 0, 60));
 		Play.Frames(30);
 		Assert.InRange(Vector3.Distance(far.transform.position, start), 50, 56);
+		GameObject wall = Play.Wall(new Vector3(10, 0, 15), new Vector3(20, 20, 1));
 		GameObject near = Play.Spawn(carrier.robots, new Vector3(10, 0, 25));
+		Play.Frames(2);
+		Assert.Null(near.GetComponent<Animation>().playing);
+		Object.Destroy(wall);
 		Play.Frames(2);
 		Assert.Equal("shoot", near.GetComponent<Animation>().playing);
 		Assert.Empty(Play.Named("Missile(Clone)"));
+		Vector3 stand = near.transform.position;
 		Play.Wait(0.4f);
 		Assert.Single(Play.Named("Missile(Clone)"));
-		Assert.Equal(new Vector3(10, 0, 25), near.transform.position);
+		Assert.Equal(stand, near.transform.position);
 	}
 
 	[Fact]
 	public void AttackPlayerClosesInOrShoots()
 	{
 		ship_move carrier = Carrier();
-		GameObject unit = Still(carrier.robots, new Vector3(10, -3, 40));
+		GameObject unit = Play.Still(carrier.robots, new Vector3(10, -3, 40));
 		unit.transform.rotation = Quaternion.Euler(0, 180, 0);
 		unit.GetComponent<ai>().StartCoroutine("AttackPlayer");
 		Assert.True(unit.transform.position.z < 40);
@@ -94,7 +81,7 @@ public class EnemyTests
 		Assert.InRange(car.transform.position.z, 53, 55);
 		Assert.NotEqual(Quaternion.identity, wheel.localRotation);
 		Play.Spawn(carrier.mcars, new Vector3(16, -4, 20));
-		GameObject wall = Wall(new Vector3(13, -4, 10));
+		GameObject wall = Play.Wall(new Vector3(13, -4, 10), new Vector3(20, 20, 1));
 		Play.Frames(1);
 		Assert.Empty(Play.Named("Missile(Clone)"));
 		Object.Destroy(wall);
@@ -108,7 +95,12 @@ public class EnemyTests
 		Carrier();
 		GameObject bomber = GameObject.Find("Bomber");
 		bomber.transform.position = new Vector3(10, 12, 15);
+		GameObject wall = Play.Wall(new Vector3(10, 5, 5), new Vector3(20, 1, 20));
 		Play.Frames(1);
+		Assert.Empty(Play.Named("Missile(Clone)"));
+		Object.Destroy(wall);
+		bomber.transform.position = new Vector3(10, 12, 15);
+		Play.Frames(2);
 		Assert.Single(Play.Named("Missile(Clone)"));
 		bomber.transform.position = new Vector3(10, 12, -149.5f);
 		Play.Frames(2);
@@ -160,7 +152,7 @@ public class EnemyTests
 	{
 		ship_move carrier = Carrier();
 		Menustart.game_p_level = 9;
-		GameObject robot = Still(carrier.robots, new Vector3(30, 0, 40));
+		GameObject robot = Play.Still(carrier.robots, new Vector3(30, 0, 40));
 		int score = CountDisplay.game_score;
 		Play.Hit(robot, 1399);
 		Play.Frames(1);

@@ -48,5 +48,24 @@ static class Play
 	public static GameObject[] Named(string name) { return Object.FindObjectsOfType(typeof(GameObject)).Cast<GameObject>().Where(g => g.name == name).ToArray(); }
 	public static T Get<T>(string name) where T : Component { return GameObject.Find(name).GetComponent<T>(); }
 	public static GameObject Spawn(Transform prefab, Vector3 at) { return ((Transform)Object.Instantiate(prefab, at, prefab.rotation)).gameObject; }
+	/// <summary>A unit that has started and then stands still.</summary>
+	public static GameObject Still(Transform prefab, Vector3 at)
+	{
+		GameObject unit = Spawn(prefab, at);
+		Frames(1);
+		unit.transform.position = at;
+		foreach (MonoBehaviour b in new MonoBehaviour[] { unit.GetComponent<ai>(), unit.GetComponent<armycar_move>() })
+			if (b) b.enabled = false;
+		return unit;
+	}
+
+	public static GameObject Wall(Vector3 at, Vector3 size)
+	{
+		var wall = new GameObject("Wall");
+		wall.AddComponent<Collider>().size = size;
+		wall.transform.position = at;
+		return wall;
+	}
+
 	public static void Hit(GameObject target, float damage) { target.SendMessage("ApplyDamage", damage); }
 }
