@@ -75,7 +75,8 @@ public static class Program
 		{
 			case "frames": Frames(int.Parse(w[1])); break;
 			case "wait": Frames((int)Math.Round(F(w[1]) / Frame)); break;
-			case "click": Host.Click(F(w[1]), F(w[2])); Frames(1); break;
+			// A button acts during the frame that draws it; a second frame draws the result.
+			case "click": Host.Click(F(w[1]), F(w[2])); Frames(2); break;
 			case "key": Host.Press(w[1]); Frames(1); break;
 			case "hold": Host.Hold(w[1]); break;
 			case "release": Host.Release(w[1]); break;

@@ -122,7 +122,7 @@ public static class Scenes
 
 	static void Battle()
 	{
-		With<Camera>(Make("Main Camera", V(10, -1, -2)));
+		With<Camera>(Make("Main Camera", V(10, 2, -2)));
 
 		GameObject robotBlast = Explosion<RobotExplosion>("RobotExplosion");
 		GameObject t90Blast = Explosion<T90Explosion>("T90Explosion");
@@ -136,17 +136,21 @@ public static class Scenes
 		Rigidbody rocket = Projectile<Rocket>("Rocket", r => r.explosion = robotBlast);
 		Rigidbody samMissile = Projectile<aamilse>("SamMissile", m => m.explosion = mcarBlast);
 
+		// RocketLauncher gives its shot no speed, so the sentry's rockets lie where they are fired
+		// until an enemy comes near; as triggers they do not set each other off.
+		Rigidbody sentryRocket = Projectile<Rocket>("SentryRocket", r => r.explosion = robotBlast);
+		sentryRocket.GetComponent<Collider>().isTrigger = true;
 		GameObject sentry = Prefab("SentryGun", "securitygun");
 		With<Collider>(sentry, c => c.size = V(1, 2, 1));
 		Emitter(sentry);
-		With<RocketLauncher>(sentry, l => l.projectile = rocket);
+		With<RocketLauncher>(sentry, l => l.projectile = sentryRocket);
 		With<autogun_hp>(sentry, h => { h.explosion = mcarBlast.transform; h.deadReplacement = wreck.GetComponent<Rigidbody>(); h.detonationDelay = 1; });
 		With<SentryGun>(sentry);
 
 		GameObject sam = Prefab("SAM", "securitysam");
 		With<Collider>(sam, c => c.size = V(2, 2, 2));
 		Emitter(sam);
-		With<aamissile_fire>(Make("Launcher", V(0, 1.5f, 0), sam.transform), f => f.projectile = samMissile);
+		With<aamissile_fire>(Make("Launcher", V(0, 3, 0), sam.transform), f => f.projectile = samMissile);
 		With<aamissile_hp>(sam, h => { h.explosion = mcarBlast.transform; h.deadReplacement = wreck.GetComponent<Rigidbody>(); h.detonationDelay = 1; });
 		With<aamilse_lock>(sam);
 
@@ -174,13 +178,13 @@ public static class Scenes
 		With<script>(hud);
 		With<guiresize>(Make("GUIResize", Vector3.zero));
 
-		GameObject baseObject = Make("Base", V(10, -4, -6), null, "Base");
+		GameObject baseObject = Make("Base", V(10, -1, -6), null, "Base");
 		With<Collider>(baseObject, c => c.size = V(12, 6, 6));
 		ParticleEmitter baseSmoke = Emitter(baseObject);
 		With<base_hp>(baseObject, b => { b.explosion = t90Blast.transform; b.smokeParticles = baseSmoke; });
 
 		// Weapon slots are the player's children in order.
-		GameObject player = Make("Player", V(10, -3, 3), null, "Player");
+		GameObject player = Make("Player", V(10, 0, 3), null, "Player");
 		With<CharacterController>(player, c => c.size = V(1, 2, 1));
 		With<AudioSource>(player);
 		With<FPSPlayer>(player);
@@ -205,13 +209,13 @@ public static class Scenes
 		With<helicoper_track>(heli, t => { t.helicoper1 = rotor1; t.helicoper2 = rotor2; t.xyz = 1; });
 		With<helicopter_fire>(Make("Gun", V(0, -1, 1), heli.transform), f => f.projectile = missile);
 
-		foreach (Vector3 at in new[] { V(6, -3, 6), V(14, -3, 6) })
+		foreach (Vector3 at in new[] { V(6, 0, 6), V(14, 0, 6) })
 		{
 			GameObject box = Make("Box", at, null, "box");
 			With<Collider>(box);
 			With<RotateObject>(box, r => r.Y = 1);
 		}
-		GameObject exit = Make("Exit", V(-20, -3, 3));
+		GameObject exit = Make("Exit", V(-20, 0, 3));
 		With<Collider>(exit, c => { c.size = V(2, 4, 2); c.isTrigger = true; });
 		With<Trigger_LevelPass>(exit, t => t.a = 3);
 	}

@@ -174,7 +174,7 @@ public class BattleTests
 		Assert.Equal(4990, FPSPlayer.playerlive);
 		Assert.Equal("sound: painLittle", Play.Output.Last());
 		Play.Hit(Player, 5000);
-		Assert.Contains("sound: die at (10, -3, 3)", Play.Output);
+		Assert.Contains("sound: die at (10, 0, 3)", Play.Output);
 		Play.Frames(1);
 		Assert.True(CountDisplay.game_over);
 		Assert.True(Play.Shows("guitexture", "gui_over"));

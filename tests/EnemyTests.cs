@@ -62,11 +62,11 @@ public class EnemyTests
 	public void AttackPlayerClosesInOrShoots()
 	{
 		ship_move carrier = Carrier();
-		GameObject unit = Play.Still(carrier.robots, new Vector3(10, -3, 40));
+		GameObject unit = Play.Still(carrier.robots, new Vector3(10, 0, 40));
 		unit.transform.rotation = Quaternion.Euler(0, 180, 0);
 		unit.GetComponent<ai>().StartCoroutine("AttackPlayer");
 		Assert.True(unit.transform.position.z < 40);
-		unit.transform.position = new Vector3(10, -3, 12);
+		unit.transform.position = new Vector3(10, 0, 12);
 		unit.GetComponent<ai>().StartCoroutine("AttackPlayer");
 		Assert.Equal("shoot", unit.GetComponent<Animation>().playing);
 	}

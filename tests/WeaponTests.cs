@@ -63,7 +63,7 @@ public class WeaponTests
 		Play.Wait(0.2f);
 		Assert.False(rocket);
 		Assert.Empty(Play.Named("RobotExplosion(Clone)"));
-		var unit = Play.Still(carrier.robots, new Vector3(10.5f, -2.5f, 40)).GetComponent<Enemy02Damage>();
+		var unit = Play.Still(carrier.robots, new Vector3(10.5f, 0, 40)).GetComponent<Enemy02Damage>();
 		Fire();
 		Play.Wait(0.8f);
 		Assert.Empty(Play.Named("Rocket(Clone)"));
@@ -102,12 +102,12 @@ public class WeaponTests
 		sentry.SendMessage("Fire");
 		Bombs.SendMessage("Fire");
 		Bombs.SendMessage("Fire");
-		Assert.Single(Play.Named("Rocket(Clone)"));
+		Assert.Single(Play.Named("SentryRocket(Clone)"));
 		Assert.Single(Play.Named("Missile(Clone)"));
 		Play.Wait(0.6f);
 		sentry.SendMessage("Fire");
 		Bombs.SendMessage("Fire");
-		Assert.Equal(2, Play.Named("Rocket(Clone)").Length);
+		Assert.Equal(2, Play.Named("SentryRocket(Clone)").Length);
 		Assert.Single(Play.Named("Missile(Clone)"));
 		GameObject sam = Play.Spawn(hud.security_sam, new Vector3(-30, -4, 60));
 		CountDisplay.game_pause = true;
@@ -138,11 +138,11 @@ public class WeaponTests
 		Play.Wall(new Vector3(0, -4, 5), new Vector3(1, 20, 20));
 		Play.Wait(1.5f);
 		Assert.Equal(Quaternion.identity, sentry.transform.rotation);
-		Assert.Empty(Play.Named("Rocket(Clone)"));
+		Assert.Empty(Play.Named("SentryRocket(Clone)"));
 		Object.Destroy(GameObject.Find("Wall"));
 		Play.Wait(1.5f);
 		Assert.NotEqual(Quaternion.identity, sentry.transform.rotation);
-		Assert.NotEmpty(Play.Named("Rocket(Clone)"));
+		Assert.NotEmpty(Play.Named("SentryRocket(Clone)"));
 	}
 
 	[Fact]
