@@ -203,6 +203,8 @@ public static class Scenes
 
 		GameObject bomber = Aircraft("Bomber", V(10, 12, 400), 30, mcarBlast.transform, wreck.transform);
 		With<b52_fire>(Make("Bombs", V(0, -1.5f, 0), bomber.transform), f => f.projectile = missile);
+		// helicopter_fire is fired by the flight script's broadcast, as its comment says, so the
+		// helicopter flies like the bomber.
 		GameObject heli = Aircraft("Helicopter", V(30, 10, 150), 10, mcarBlast.transform, wreck.transform);
 		Transform rotor1 = Make("Rotor1", V(0, 1.2f, 0), heli.transform).transform;
 		Transform rotor2 = Make("Rotor2", V(0, 0.5f, -3), heli.transform).transform;

@@ -281,7 +281,7 @@ namespace UnityEngine
 
 	public static class Debug
 	{
-		public static void Log(object message) { Host.Print(message.ToString()); }
+		public static void Log(object message) { Host.Print("" + message); }
 		public static void LogError(object message) { Host.Print("Error: " + message); }
 	}
 
