@@ -269,7 +269,6 @@ namespace UnityEngine
 		public static void LoadLevel(int index) { Host.RequestLoad(index); }
 		public static AsyncOperation LoadLevelAsync(string levelName) { return Host.LoadAsync(levelName); }
 		public static void Quit() { Host.quit = true; }
-		public static int loadedLevel { get { return Host.level; } }
 		public static string loadedLevelName { get { return Host.SceneName(Host.level); } }
 	}
 
