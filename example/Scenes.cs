@@ -87,7 +87,8 @@ public static class Scenes
 	static Transform Robot(Rigidbody missile, Transform wreck)
 	{
 		GameObject go = Prefab("Robot", "Enemy");
-		With<CharacterController>(go, c => c.size = V(1, 2, 1));
+		// Two deep, so that a rocket (two units a frame) does not pass through it between frames.
+		With<CharacterController>(go, c => c.size = V(1, 2, 2));
 		With<Animation>(go, a => a.AddClip(new AnimationClip { length = 1 }, "shoot"));
 		With<RocketLauncher>(Make("Launcher", V(0, 1, 0.5f), go.transform), l => { l.projectile = missile; l.reloadTime = 4; });
 		With<Enemy02Damage>(go, e => e.deadReplacement = wreck);

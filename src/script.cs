@@ -1,8 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// The battle's level state. lastwave is false when the battle starts and true once the battle
-/// clock (CountDisplay.game_time) has run down to 0.
+/// The battle's level state. lastwave is false when the battle starts and turns true from the
+/// first frame in which at most one carrier (an active ship_move) is left in the scene: the last
+/// carrier's wave is the last wave. It stays true for the rest of that battle.
 /// </summary>
 [System.Serializable]
 public class script : MonoBehaviour {
@@ -17,7 +18,7 @@ public class script : MonoBehaviour {
 
 	public void Update ()
 	{
-		if (CountDisplay.game_time <= 0)
+		if (FindObjectsOfType (typeof (ship_move)).Length <= 1)
 			lastwave = true;
 	}
 }

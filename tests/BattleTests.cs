@@ -12,6 +12,16 @@ public class BattleTests
 
 	static GameObject Player { get { return GameObject.FindWithTag("Player"); } }
 
+	/// <summary>The first two carriers drop their units and are gone; then every Enemy is destroyed.</summary>
+	static void LastWaveCleared()
+	{
+		Play.Wait(11);
+		Assert.True(script.lastwave);
+		foreach (GameObject enemy in Play.Tagged("Enemy"))
+			Play.Hit(enemy, 100000);
+		Play.Wait(1.5f);
+	}
+
 	[Fact]
 	public void TheHudDrawsBarsAmmoGoldTimeAndCrosshairAndPlacesTheTurrets()
 	{
@@ -28,6 +38,11 @@ public class BattleTests
 		Assert.Equal(71 * 800 / 542f * 800 / 762f, fire.width, 2);
 		Assert.Equal(13.2f * 600 / 325f * 600 / 365f, fire.y, 2);
 		Assert.Contains(Play.Output, l => l.EndsWith("AdsStart.LoadAd"));
+		Play.Wait(11);
+		Assert.True(Play.Shows("label", "Last Wave") && !Play.Shows("texture", "gui_time"));
+		CountDisplay.game_time = 1;
+		Play.Wait(1.5f);
+		Assert.True(Play.Shows("label", "Enemy:" + Play.Tagged("Enemy").Length));
 	}
 
 	[Fact]
@@ -44,17 +59,17 @@ public class BattleTests
 	public void TheLastWaveWithNoEnemyLeftIsAVictorySavedFiveSecondsLater()
 	{
 		Play.Load("gamefire", ("game_score", 700));
-		CountDisplay.game_thistime = 1;
-		Play.Wait(2.5f);
-		Assert.True(script.lastwave);
+		LastWaveCleared();
+		int score = CountDisplay.game_score;
+		Assert.True(score > 700);
 		Assert.True(Play.Shows("guitexture", "gui_victory"));
 		Assert.False(Play.Shows("guitexture", "gui_fire"));
-		Play.Wait(3.3f);
+		Play.Wait(2.4f);
 		Assert.Equal("gamefire", Play.Scene);
-		Play.Wait(1);
+		Play.Wait(1.3f);
 		Assert.Equal("gamestart", Play.Scene);
 		Assert.Equal(2, PlayerPrefs.GetInt("game_level"));
-		Assert.Equal(700, PlayerPrefs.GetInt("game_score"));
+		Assert.Equal(score, PlayerPrefs.GetInt("game_score"));
 		Assert.Contains(Play.Output, l => l.EndsWith("AdsStart.displayInterstitial"));
 	}
 
@@ -62,8 +77,7 @@ public class BattleTests
 	public void ADefeatAfterVictoryChangesNothing()
 	{
 		Play.Load("gamefire");
-		CountDisplay.game_thistime = 1;
-		Play.Wait(2.5f);
+		LastWaveCleared();
 		Play.Hit(GameObject.FindWithTag("Base"), 100000);
 		Play.Frames(2);
 		Assert.False(CountDisplay.game_over);
@@ -76,8 +90,8 @@ public class BattleTests
 	public void ASecondBattleRestartsTheClock()
 	{
 		Play.Load("gamefire");
-		CountDisplay.game_thistime = 1;
-		Play.Wait(8);
+		LastWaveCleared();
+		Play.Wait(6);
 		Assert.Equal("gamestart", Play.Scene);
 		Play.Load("gamefire");
 		Play.Wait(3);

@@ -27,13 +27,14 @@ public class EnemyTests
 	[Fact]
 	public void TheLastWaveDropsTheFullBlock()
 	{
-		ship_move carrier = Carrier();
-		carrier.transform.position = new Vector3(5, 20, 119.9f);
-		script.lastwave = true;
-		Play.Frames(2);
-		Assert.Equal(6, Play.Tagged("Enemy").Length);
+		Carrier();
+		Play.Wait(11);
+		Assert.Single(Play.Named("Carrier"));
+		Assert.Empty(Play.Named("T90(Clone)"));
+		Play.Wait(10);
+		Assert.Empty(Play.Named("Carrier"));
+		Assert.Equal(6, Play.Tagged("Enemy").Count(u => u.transform.position.z > 70));
 		Assert.Single(Play.Named("T90(Clone)"));
-		Assert.True(Play.Shows("label", "Last Wave"));
 	}
 
 	[Fact]
