@@ -18,7 +18,7 @@ public class script : MonoBehaviour {
 
 	public void Update ()
 	{
-		if (FindObjectsOfType (typeof (ship_move)).Length <= 1)
+		if (!lastwave && FindObjectsOfType (typeof (ship_move)).Length <= 1)
 			lastwave = true;
 	}
 }
