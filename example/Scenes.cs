@@ -137,8 +137,8 @@ public static class Scenes
 		Rigidbody rocket = Projectile<Rocket>("Rocket", r => r.explosion = robotBlast);
 		Rigidbody samMissile = Projectile<aamilse>("SamMissile", m => m.explosion = mcarBlast);
 
-		// RocketLauncher gives its shot no speed, so the sentry's rockets lie where they are fired
-		// until an enemy comes near; as triggers they do not set each other off.
+		// The sentry gun aims at the player first; as triggers its rockets fly through the player
+		// and blow up only near an enemy.
 		Rigidbody sentryRocket = Projectile<Rocket>("SentryRocket", r => r.explosion = robotBlast);
 		sentryRocket.GetComponent<Collider>().isTrigger = true;
 		GameObject sentry = Prefab("SentryGun", "securitygun");

@@ -65,7 +65,9 @@ public class Enemy02Damage : MonoBehaviour {
 
 	void OnGUI () {
 	
-		GUIDisplayTime -= Time.deltaTime;
+		// OnGUI runs for several events a frame; the time counts down once, on the repaint.
+		if (Event.current.type == EventType.Repaint)
+			GUIDisplayTime -= Time.deltaTime;
 		
 		if (GUIDisplayTime < 0)
 			return;

@@ -143,7 +143,8 @@ public class Menustart : MonoBehaviour
 		
 		// Levels 1-5 form the top row and 6-10 the bottom. Every level loads the same "gamefire"
 		// scene, and game_p_level says which one was picked. Locked gates use the "btn_gatec"
-		// style and their clicks are ignored.
+		// style and their clicks are ignored. While a level loads, no gate takes a click.
+		GUI.enabled=!load_flg;
 		if(game_level>=1){
 			if( GUI.Button(new Rect(gate1X,gateRow1y,gateW,gateH),"","btn_gateo") ){
 				audio.PlayOneShot(sound_btn);
@@ -238,10 +239,13 @@ public class Menustart : MonoBehaviour
 		
 		
 		
+		// Under the quit dialog the help icon takes no click, so Yes and Cancel get theirs.
+		GUI.enabled=!show_quit_dialog;
 		if( GUI.Button(new Rect(iconX1,iconY1,iconW,iconW),"","btn_help") ){
 			audio.PlayOneShot(sound_btn);
 			Application.LoadLevel("gamestore");
 		}
+		GUI.enabled=true;
 		
 		if(show_quit_dialog){ 
 			   GUI.DrawTexture( rectDialogb, gui_dialogb );

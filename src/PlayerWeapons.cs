@@ -136,6 +136,7 @@ public class PlayerWeapons : MonoBehaviour
 			
 		}else{
 			touchdelay=0;
+			touchdelay1=0;
 			if(firepressed){
 				firepressed=false;
 				fireicon.texture=fireidlet;

@@ -18,11 +18,14 @@ public class RocketLauncher : MonoBehaviour {
 		if (Time.time > reloadTime + lastShot && ammoCount > 0)
 		{
 			Rigidbody instantiatedProjectile = (Rigidbody)Instantiate (projectile, transform.position, transform.rotation); 
+			// Give it an initial forward velocity along the launcher's z axis.
+			instantiatedProjectile.velocity = transform.TransformDirection (new Vector3 (0, 0, initialSpeed));
 			// Make sure the collider does not collide with the object firing
 			if (transform.root.collider)
 				Physics.IgnoreCollision (instantiatedProjectile.collider, transform.root.collider);
 			// Update the lastShot variable
 			lastShot = Time.time;
+			ammoCount--;
 		}
 	}
 }

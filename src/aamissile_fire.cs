@@ -32,6 +32,7 @@ public class aamissile_fire : MonoBehaviour {
 				Physics.IgnoreCollision (instantiatedProjectile.collider, transform.root.collider);
 			// Update the lastShot variable
 			lastShot = Time.time;
+			ammoCount--;
 		}
 	}
 }

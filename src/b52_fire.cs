@@ -18,10 +18,13 @@ public virtual void Fire ()
 		if (!(Time.time <= reloadTime + lastShot) &&  ammoCount > 0)
 		{
 			Rigidbody instantiatedProjectile = Instantiate(projectile, transform.position, transform.rotation) as Rigidbody;
+			// The shell leaves along the launcher's z axis at initialSpeed.
+			instantiatedProjectile.velocity = transform.TransformDirection(new Vector3(0, 0, initialSpeed));
 			// Keeps the shell from colliding with the unit that fired it.
 			if (transform.root.collider)
 				Physics.IgnoreCollision(instantiatedProjectile.collider, transform.root.collider);
 			lastShot = Time.time;
+			ammoCount--;
 		}
 	
 }

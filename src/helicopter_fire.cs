@@ -43,5 +43,6 @@ public class helicopter_fire : MonoBehaviour {
     if(transform.root.collider)
       Physics.IgnoreCollision(clone.collider, transform.root.collider);
     lastShot = Time.time;
+    ammoCount--;
   }
 }

@@ -136,6 +136,7 @@ public class EnemyTests
 		Carrier();
 		GameObject heli = GameObject.Find("Helicopter");
 		heli.GetComponent<b52_move>().speed = 0;
+		heli.GetComponentInChildren<helicopter_fire>().ammoCount = 2;
 		Transform rotor = heli.transform.Find("Rotor1");
 		Play.Frames(1);
 		Assert.Equal(6, rotor.localRotation.eulerAngles.y, 3);
@@ -146,6 +147,9 @@ public class EnemyTests
 		Assert.DoesNotContain(Play.Named("Missile(Clone)"), m => m != first);
 		Play.Wait(0.6f);
 		Assert.Contains(Play.Named("Missile(Clone)"), m => m != first);
+		// Its two rounds spent, it fires no more.
+		Play.Wait(5.1f);
+		Assert.Empty(Play.Named("Missile(Clone)"));
 	}
 
 	[Fact]

@@ -47,12 +47,21 @@ public class MenuTests
 		Play.Load("gamestart");
 		Play.Key("Escape");
 		Assert.True(Play.Shows("button", "dialog_yes"));
-		Play.Click("button", "dialog_cancel");
+		ClickWhereHelpLies("dialog_cancel");
 		Play.Frames(1);
 		Assert.False(Play.Shows("button", "dialog_yes"));
+		Assert.Equal("gamestart", Play.Scene);
 		Play.Key("Escape");
-		Play.Click("button", "dialog_yes");
+		ClickWhereHelpLies("dialog_yes");
 		Assert.True(Host.quit);
+	}
+
+	// At 800x600 Yes and Cancel each overlap the help icon; the click lands in the overlap.
+	static void ClickWhereHelpLies(string button)
+	{
+		Rect b = Play.At("button", button), help = Play.At("button", "btn_help");
+		Host.Click(System.Math.Max(b.x, help.x) + 1, System.Math.Max(b.y, help.y) + 1);
+		Play.Frames(2);
 	}
 
 	[Fact]

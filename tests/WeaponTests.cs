@@ -98,24 +98,36 @@ public class WeaponTests
 	{
 		Battle();
 		GameObject sentry = Play.Spawn(hud.security_gun, new Vector3(30, -4, 60));
+		sentry.GetComponent<RocketLauncher>().ammoCount = 2;
+		Bombs.GetComponent<b52_fire>().ammoCount = 1;
 		sentry.SendMessage("Fire");
 		sentry.SendMessage("Fire");
 		Bombs.SendMessage("Fire");
 		Bombs.SendMessage("Fire");
-		Assert.Single(Play.Named("SentryRocket(Clone)"));
-		Assert.Single(Play.Named("Missile(Clone)"));
+		Assert.Equal(sentry.transform.TransformDirection(new Vector3(0, 0, 20)), Play.Named("SentryRocket(Clone)").Single().GetComponent<Rigidbody>().velocity);
+		Assert.Equal(Bombs.transform.TransformDirection(new Vector3(0, 0, 20)), Play.Named("Missile(Clone)").Single().GetComponent<Rigidbody>().velocity);
 		Play.Wait(0.6f);
 		sentry.SendMessage("Fire");
 		Bombs.SendMessage("Fire");
 		Assert.Equal(2, Play.Named("SentryRocket(Clone)").Length);
 		Assert.Single(Play.Named("Missile(Clone)"));
+		// Out of ammo, neither fires again.
+		Play.Wait(1);
+		sentry.SendMessage("Fire");
+		Bombs.SendMessage("Fire");
+		Assert.Equal(2, Play.Named("SentryRocket(Clone)").Length);
+		Assert.Single(Play.Named("Missile(Clone)"));
 		GameObject sam = Play.Spawn(hud.security_sam, new Vector3(-30, -4, 60));
+		sam.GetComponentInChildren<aamissile_fire>().ammoCount = 1;
 		CountDisplay.game_pause = true;
 		sam.BroadcastMessage("Fire");
 		Assert.Empty(Play.Named("SamMissile(Clone)"));
 		CountDisplay.game_pause = false;
 		sam.BroadcastMessage("Fire");
 		Assert.Single(Play.Named("SamMissile(Clone)"));
+		Play.Wait(5.1f);
+		sam.BroadcastMessage("Fire");
+		Assert.Empty(Play.Named("SamMissile(Clone)"));
 	}
 
 	[Fact]

@@ -38,6 +38,14 @@ namespace UnityEngine
 		public GUIStyle horizontalScrollbarThumb = "horizontalscrollbarthumb";
 	}
 
+	// OnGUI runs once a frame here, as the repaint.
+	public enum EventType { Repaint }
+	public class Event
+	{
+		public static readonly Event current = new Event();
+		public EventType type { get { return EventType.Repaint; } }
+	}
+
 	public static class GUI
 	{
 		static readonly GUISkin builtin = new GUISkin { name = "builtin" };
@@ -47,6 +55,8 @@ namespace UnityEngine
 		static Rect? clip;
 
 		public static GUISkin skin { get { return current ?? builtin; } set { current = value; } }
+		// A disabled button is drawn but takes no click.
+		public static bool enabled = true;
 
 		internal static void BeginFrame()
 		{
@@ -94,7 +104,7 @@ namespace UnityEngine
 		{
 			if (!Place(position, out Rect s)) return false;
 			Host.drawn.Add(new Drawn("button", style.name, s));
-			if (click is Vector2 p && s.Contains(p))
+			if (enabled && click is Vector2 p && s.Contains(p))
 			{
 				click = null;
 				return true;
