@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Boo.Lang.Runtime;
 using System.Runtime.CompilerServices;
 
 [Serializable]
@@ -322,8 +321,8 @@ public class Menu_Store : MonoBehaviour
 			// This must run before the labels and the buy button below. Buy_Bullet_Unlock reads
 			// dsp_act and dsp_money as set here for the current gunselect.
 			Get_Weaphon_Stauts();
-			GUI.Label(textlevel_rect, RuntimeServices.op_Addition("Range:", dsp_range), textDFont);
-			GUI.Label(textrange_rect, RuntimeServices.op_Addition("Power:", dsp_power), textDFont);
+			GUI.Label(textlevel_rect, "Range:" + dsp_range, textDFont);
+			GUI.Label(textrange_rect, "Power:" + dsp_power, textDFont);
 			// Gun 1 shows unlimited ammo and has no buy button, so its prices in
 			// Get_Weaphon_Stauts are never charged.
 			if (gunselect == 1)
@@ -333,7 +332,7 @@ public class Menu_Store : MonoBehaviour
 			}
 			else
 			{
-				GUI.Label(textbullet_rect, RuntimeServices.op_Addition(":", dsp_bullet), textDFont);
+				GUI.Label(textbullet_rect, ":" + dsp_bullet, textDFont);
 				GUI.DrawTexture(bullet_rect, (Texture)gui_bullet);
 				if (GUI.Button(money_rect, string.Empty, "btn_buy"))
 				{
@@ -341,7 +340,7 @@ public class Menu_Store : MonoBehaviour
 					Buy_Bullet_Unlock();
 				}
 				GUI.DrawTexture(moneyg_rect, (Texture)gui_gold);
-				GUI.Label(moneyt_rect, RuntimeServices.op_Addition(string.Empty, dsp_money), textMFont);
+				GUI.Label(moneyt_rect, string.Empty + dsp_money, textMFont);
 				GUI.Label(buy_rect, dsp_act, textBFont);
 			}
 		}
@@ -367,7 +366,7 @@ public class Menu_Store : MonoBehaviour
 				}
 				GUI.Label(baselife_rect, "Life", textBFont);
 				GUI.DrawTexture(detail_G, (Texture)gui_defense1);
-				GUI.Label(textbullet_rect, RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Lv:", base_hp.baselevel), "/"), base_hp.basemaxlevel), textDFont);
+				GUI.Label(textbullet_rect, "Lv:" + base_hp.baselevel + "/" + base_hp.basemaxlevel, textDFont);
 				// Tab 1 has a separate repair button at upgrade_rect, alongside the shared upgrade
 				// button at money_rect below.
 				if (GUI.Button(upgrade_rect, string.Empty, "btn_buy"))
@@ -376,27 +375,27 @@ public class Menu_Store : MonoBehaviour
 					BaseGetRepair();
 				}
 				GUI.DrawTexture(moneygr__rect, (Texture)gui_gold);
-				GUI.Label(moneytr_rect, RuntimeServices.op_Addition(string.Empty, repair_money), textMFont);
+				GUI.Label(moneytr_rect, string.Empty + repair_money, textMFont);
 				GUI.Label(buyr_rect, "Repair", textBFont);
 			}
 			else if (defensesel == 2)
 			{
 				GUI.DrawTexture(detail_G, (Texture)gui_defense2);
-				GUI.Label(textlevel_rect, RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Lv:", FPSPlayer.userlevel), "/"), FPSPlayer.usermaxlevel), textDFont);
+				GUI.Label(textlevel_rect, "Lv:" + FPSPlayer.userlevel + "/" + FPSPlayer.usermaxlevel, textDFont);
 				GUI.Label(textrange_rect, string.Empty, textDFont);
 			}
 			else if (defensesel == 3)
 			{
 				GUI.DrawTexture(detail_G, (Texture)gui_defense3);
-				GUI.Label(textlevel_rect, RuntimeServices.op_Addition("Max:", CountDisplay.maxsecurity_gun), textDFont);
-				GUI.Label(textrange_rect, RuntimeServices.op_Addition("You have:", CountDisplay.cursecurity_gun), textDFont);
+				GUI.Label(textlevel_rect, "Max:" + CountDisplay.maxsecurity_gun, textDFont);
+				GUI.Label(textrange_rect, "You have:" + CountDisplay.cursecurity_gun, textDFont);
 				GUI.Label(textbullet_rect, string.Empty, textDFont);
 			}
 			else if (defensesel == 4)
 			{
 				GUI.DrawTexture(detail_G, (Texture)gui_defense4);
-				GUI.Label(textlevel_rect, RuntimeServices.op_Addition("Max:", CountDisplay.maxsecurity_sam), textDFont);
-				GUI.Label(textrange_rect, RuntimeServices.op_Addition("You have:", CountDisplay.cursecurity_sam), textDFont);
+				GUI.Label(textlevel_rect, "Max:" + CountDisplay.maxsecurity_sam, textDFont);
+				GUI.Label(textrange_rect, "You have:" + CountDisplay.cursecurity_sam, textDFont);
 				GUI.Label(textbullet_rect, string.Empty, textDFont);
 			}
 			// One purchase button serves every defence tab. DefenseGetUpdate branches on
@@ -407,7 +406,7 @@ public class Menu_Store : MonoBehaviour
 				DefenseGetUpdate();
 			}
 			GUI.DrawTexture(moneyg_rect, (Texture)gui_gold);
-			GUI.Label(moneyt_rect, RuntimeServices.op_Addition(string.Empty, DefenseUpgrademoney()), textMFont);
+			GUI.Label(moneyt_rect, string.Empty + DefenseUpgrademoney(), textMFont);
 			// Turret tabs buy another unit, while base and player tabs raise a level.
 			if (defensesel == 3 || defensesel == 4)
 			{
@@ -419,7 +418,7 @@ public class Menu_Store : MonoBehaviour
 			}
 		}
 		GUI.DrawTexture(gold_rectB, (Texture)gui_gold);
-		GUI.Label(gold_rectT, RuntimeServices.op_Addition(string.Empty, CountDisplay.game_score), textFont);
+		GUI.Label(gold_rectT, string.Empty + CountDisplay.game_score, textFont);
 		if (GUI.Button(change_rect, string.Empty, "btn_buy"))
 		{
 			((Component)this).audio.PlayOneShot(sound_btn);
