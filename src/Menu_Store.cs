@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using System.Runtime.CompilerServices;
 
 [Serializable]
 public class Menu_Store : MonoBehaviour
@@ -152,13 +151,13 @@ public class Menu_Store : MonoBehaviour
 
 	public virtual void Start()
 	{
-		// The cast tests whether the Unity object reference is set, so the scene still runs with
+		// This tests whether the Unity object reference is set, so the scene still runs with
 		// no background clip assigned.
-		if ((bool)(UnityEngine.Object)sound_bg)
+		if (sound_bg)
 		{
-			((Component)this).audio.clip = sound_bg;
-			((Component)this).audio.Play();
-			((Component)this).audio.volume = 0.8f;
+			audio.clip = sound_bg;
+			audio.Play();
+			audio.volume = 0.8f;
 		}
 		FPSPlayer.userlevel = PlayerPrefs.GetInt("userlevel", 1);
 		base_hp.baselevel = PlayerPrefs.GetInt("baselevel", 1);
@@ -191,31 +190,31 @@ public class Menu_Store : MonoBehaviour
 		PlayerWeapons.gun5_bullet = PlayerPrefs.GetInt("gun5_bullet", 0);
 		// Layout is derived from the screen size once, in Start. For example, at 1920x1080 this
 		// gap is 54 px and the list row is 270 px high.
-		float num = (float)Screen.height * 0.05f;
-		row1H = (float)Screen.height * 0.25f;
-		w_list_back = new Rect((float)0, (float)0, (float)Screen.width, row1H);
-		w_list_v = new Rect((float)Screen.width * 0.2f / (float)2, num, (float)Screen.width * 0.8f, row1H);
+		float num = Screen.height * 0.05f;
+		row1H = Screen.height * 0.25f;
+		w_list_back = new Rect(0, 0, Screen.width, row1H);
+		w_list_v = new Rect(Screen.width * 0.2f / 2, num, Screen.width * 0.8f, row1H);
 		// About three tiles are visible at once. At 1920 px wide, each tile is 448 px with a 192
 		// px gap.
-		w_width = (float)Screen.width * 0.7f / (float)3;
-		w_space = (float)Screen.width * 0.1f;
+		w_width = Screen.width * 0.7f / 3;
+		w_space = Screen.width * 0.1f;
 		w_height = row1H * 0.7f;
 		w_y = row1H * 0.1f;
 		// Scroll content width is one tile plus gap per entry: five guns, or four defences. At
 		// 1920 px this gives 3200 px and 2560 px.
-		w_list_g = new Rect((float)0, num, (w_width + w_space) * (float)5, row1H);
-		w_list_d = new Rect((float)0, num, (w_width + w_space) * (float)4, row1H);
-		float num2 = (float)Screen.height * 0.6f;
-		float num3 = (float)Screen.width * 0.65f;
+		w_list_g = new Rect(0, num, (w_width + w_space) * 5, row1H);
+		w_list_d = new Rect(0, num, (w_width + w_space) * 4, row1H);
+		float num2 = Screen.height * 0.6f;
+		float num3 = Screen.width * 0.65f;
 		// The gap is doubled here, so the detail panel starts below the list row with twice the
 		// top margin.
 		num *= 2f;
-		detail_rect = new Rect((float)0, row1H + num, num3, num2);
-		detail_G = new Rect(num3 / (float)2 - w_width / (float)2, row1H + num + num2 * 0.1f, w_width, w_height);
+		detail_rect = new Rect(0, row1H + num, num3, num2);
+		detail_G = new Rect(num3 / 2 - w_width / 2, row1H + num + num2 * 0.1f, w_width, w_height);
 		float num4 = row1H + num + num2 * 0.1f + w_height;
 		// The part of the detail panel below the item picture is split into four equal text rows.
 		float num5 = num2 - w_height;
-		float num6 = num5 / (float)4;
+		float num6 = num5 / 4;
 		float num7 = num3 * 0.1f;
 		float num8 = num3 * 0.8f;
 		textlevel_rect = new Rect(num7, num4, num8 / 2f, num6);
@@ -250,15 +249,15 @@ public class Menu_Store : MonoBehaviour
 		moneygr__rect = new Rect(num7 + 10, num4, num10 / 2f, num10 / 2f);
 		moneytr_rect = new Rect(num7 + 10 + num10 / 2f, num4, num9 - num10 / 2f, num10 / 2f);
 		buyr_rect = new Rect(num7, num4 + num10 / 2f, num9, num10 / 2f);
-		float num12 = (float)Screen.width * 0.35f * 0.8f;
-		float num13 = (float)Screen.width * 0.35f * 0.1f;
+		float num12 = Screen.width * 0.35f * 0.8f;
+		float num13 = Screen.width * 0.35f * 0.1f;
 		// The right column holds three equal blocks (gold, tab switch, exit) in 80% of the panel
 		// height. The remaining 20% is split into five gaps.
-		float num14 = num2 * 0.8f / (float)3;
-		float num15 = num2 * 0.2f / (float)5;
+		float num14 = num2 * 0.8f / 3;
+		float num15 = num2 * 0.2f / 5;
 		float num16 = num + row1H + num15;
 		gold_rectB = new Rect(num3 + num13, num16, num14, num14);
-		gold_rectT = new Rect(num3 + num13 + num14, num16 + num14 * 0.5f - num14 * 0.3f / (float)2, num12 - num14, num14 * 0.3f);
+		gold_rectT = new Rect(num3 + num13 + num14, num16 + num14 * 0.5f - num14 * 0.3f / 2, num12 - num14, num14 * 0.3f);
 		textFont = new GUIStyle();
 		textFont.fontSize = (int)(num14 * 0.3f);
 		textFont.normal.textColor = Color.yellow;
@@ -294,29 +293,29 @@ public class Menu_Store : MonoBehaviour
 	public virtual void OnGUI()
 	{
 		GUI.skin = skin;
-		GUI.DrawTexture(new Rect((float)0, (float)0, (float)Screen.width, (float)Screen.height), (Texture)bg);
+		GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), bg);
 		if (gunordefense)
 		{
-			GUI.DrawTexture(detail_rect, (Texture)gui_icon);
+			GUI.DrawTexture(detail_rect, gui_icon);
 			if (gunselect == 1)
 			{
-				GUI.DrawTexture(detail_G, (Texture)gui_gun1);
+				GUI.DrawTexture(detail_G, gui_gun1);
 			}
 			else if (gunselect == 2)
 			{
-				GUI.DrawTexture(detail_G, (Texture)gui_gun2);
+				GUI.DrawTexture(detail_G, gui_gun2);
 			}
 			else if (gunselect == 3)
 			{
-				GUI.DrawTexture(detail_G, (Texture)gui_gun3);
+				GUI.DrawTexture(detail_G, gui_gun3);
 			}
 			else if (gunselect == 4)
 			{
-				GUI.DrawTexture(detail_G, (Texture)gui_gun4);
+				GUI.DrawTexture(detail_G, gui_gun4);
 			}
 			else if (gunselect == 5)
 			{
-				GUI.DrawTexture(detail_G, (Texture)gui_gun5);
+				GUI.DrawTexture(detail_G, gui_gun5);
 			}
 			// This must run before the labels and the buy button below. Buy_Bullet_Unlock reads
 			// dsp_act and dsp_money as set here for the current gunselect.
@@ -328,72 +327,72 @@ public class Menu_Store : MonoBehaviour
 			if (gunselect == 1)
 			{
 				GUI.Label(textbullet_rect, ": ∞", textDFont);
-				GUI.DrawTexture(bullet_rect, (Texture)gui_bullet);
+				GUI.DrawTexture(bullet_rect, gui_bullet);
 			}
 			else
 			{
 				GUI.Label(textbullet_rect, ":" + dsp_bullet, textDFont);
-				GUI.DrawTexture(bullet_rect, (Texture)gui_bullet);
+				GUI.DrawTexture(bullet_rect, gui_bullet);
 				if (GUI.Button(money_rect, string.Empty, "btn_buy"))
 				{
-					((Component)this).audio.PlayOneShot(sound_btn);
+					audio.PlayOneShot(sound_btn);
 					Buy_Bullet_Unlock();
 				}
-				GUI.DrawTexture(moneyg_rect, (Texture)gui_gold);
+				GUI.DrawTexture(moneyg_rect, gui_gold);
 				GUI.Label(moneyt_rect, string.Empty + dsp_money, textMFont);
 				GUI.Label(buy_rect, dsp_act, textBFont);
 			}
 		}
 		else
 		{
-			GUI.DrawTexture(detail_rect, (Texture)gui_icon);
+			GUI.DrawTexture(detail_rect, gui_icon);
 			if (defensesel == 1)
 			{
 				// The life is clamped so the bar never draws wider than its background or with
 				// negative width. For example, with basemaxHP 10000, life 5000 and a 200 px bar,
 				// the fill is 100 px.
-				float num = Mathf.Clamp(base_hp.baselive, (float)0, base_hp.basemaxHP);
+				float num = Mathf.Clamp(base_hp.baselive, 0, base_hp.basemaxHP);
 				float num2 = num * baselife_rect.width / base_hp.basemaxHP;
-				GUI.DrawTexture(baselife_rect, (Texture)gui_hpbot);
+				GUI.DrawTexture(baselife_rect, gui_hpbot);
 				// The threshold is in pixels of bar width, not a percentage of life.
 				if (num2 <= 40)
 				{
-					GUI.DrawTexture(new Rect(baselife_rect.x, baselife_rect.y, num2, baselife_rect.height), (Texture)gui_hplow);
+					GUI.DrawTexture(new Rect(baselife_rect.x, baselife_rect.y, num2, baselife_rect.height), gui_hplow);
 				}
 				else
 				{
-					GUI.DrawTexture(new Rect(baselife_rect.x, baselife_rect.y, num2, baselife_rect.height), (Texture)gui_hpgood);
+					GUI.DrawTexture(new Rect(baselife_rect.x, baselife_rect.y, num2, baselife_rect.height), gui_hpgood);
 				}
 				GUI.Label(baselife_rect, "Life", textBFont);
-				GUI.DrawTexture(detail_G, (Texture)gui_defense1);
+				GUI.DrawTexture(detail_G, gui_defense1);
 				GUI.Label(textbullet_rect, "Lv:" + base_hp.baselevel + "/" + base_hp.basemaxlevel, textDFont);
 				// Tab 1 has a separate repair button at upgrade_rect, alongside the shared upgrade
 				// button at money_rect below.
 				if (GUI.Button(upgrade_rect, string.Empty, "btn_buy"))
 				{
-					((Component)this).audio.PlayOneShot(sound_btn);
+					audio.PlayOneShot(sound_btn);
 					BaseGetRepair();
 				}
-				GUI.DrawTexture(moneygr__rect, (Texture)gui_gold);
+				GUI.DrawTexture(moneygr__rect, gui_gold);
 				GUI.Label(moneytr_rect, string.Empty + repair_money, textMFont);
 				GUI.Label(buyr_rect, "Repair", textBFont);
 			}
 			else if (defensesel == 2)
 			{
-				GUI.DrawTexture(detail_G, (Texture)gui_defense2);
+				GUI.DrawTexture(detail_G, gui_defense2);
 				GUI.Label(textlevel_rect, "Lv:" + FPSPlayer.userlevel + "/" + FPSPlayer.usermaxlevel, textDFont);
 				GUI.Label(textrange_rect, string.Empty, textDFont);
 			}
 			else if (defensesel == 3)
 			{
-				GUI.DrawTexture(detail_G, (Texture)gui_defense3);
+				GUI.DrawTexture(detail_G, gui_defense3);
 				GUI.Label(textlevel_rect, "Max:" + CountDisplay.maxsecurity_gun, textDFont);
 				GUI.Label(textrange_rect, "You have:" + CountDisplay.cursecurity_gun, textDFont);
 				GUI.Label(textbullet_rect, string.Empty, textDFont);
 			}
 			else if (defensesel == 4)
 			{
-				GUI.DrawTexture(detail_G, (Texture)gui_defense4);
+				GUI.DrawTexture(detail_G, gui_defense4);
 				GUI.Label(textlevel_rect, "Max:" + CountDisplay.maxsecurity_sam, textDFont);
 				GUI.Label(textrange_rect, "You have:" + CountDisplay.cursecurity_sam, textDFont);
 				GUI.Label(textbullet_rect, string.Empty, textDFont);
@@ -402,10 +401,10 @@ public class Menu_Store : MonoBehaviour
 			// defensesel and charges DefenseUpgrademoney.
 			if (GUI.Button(money_rect, string.Empty, "btn_buy"))
 			{
-				((Component)this).audio.PlayOneShot(sound_btn);
+				audio.PlayOneShot(sound_btn);
 				DefenseGetUpdate();
 			}
-			GUI.DrawTexture(moneyg_rect, (Texture)gui_gold);
+			GUI.DrawTexture(moneyg_rect, gui_gold);
 			GUI.Label(moneyt_rect, string.Empty + DefenseUpgrademoney(), textMFont);
 			// Turret tabs buy another unit, while base and player tabs raise a level.
 			if (defensesel == 3 || defensesel == 4)
@@ -417,11 +416,11 @@ public class Menu_Store : MonoBehaviour
 				GUI.Label(buy_rect, "Upgrade", textBFont);
 			}
 		}
-		GUI.DrawTexture(gold_rectB, (Texture)gui_gold);
+		GUI.DrawTexture(gold_rectB, gui_gold);
 		GUI.Label(gold_rectT, string.Empty + CountDisplay.game_score, textFont);
 		if (GUI.Button(change_rect, string.Empty, "btn_buy"))
 		{
-			((Component)this).audio.PlayOneShot(sound_btn);
+			audio.PlayOneShot(sound_btn);
 			// Toggles between the gun list and the defence list. The picture drawn afterwards
 			// shows the tab that a press would switch to.
 			if (gunordefense)
@@ -435,15 +434,15 @@ public class Menu_Store : MonoBehaviour
 		}
 		if (gunordefense)
 		{
-			GUI.DrawTexture(change_rect, (Texture)gui_hourse);
+			GUI.DrawTexture(change_rect, gui_hourse);
 		}
 		else
 		{
-			GUI.DrawTexture(change_rect, (Texture)gui_gun);
+			GUI.DrawTexture(change_rect, gui_gun);
 		}
 		if (GUI.Button(back_rect, string.Empty, "btn_buy"))
 		{
-			((Component)this).audio.PlayOneShot(sound_btn);
+			audio.PlayOneShot(sound_btn);
 			StoreBeforeExit();
 			Application.LoadLevel("gamestart");
 		}
@@ -453,89 +452,89 @@ public class Menu_Store : MonoBehaviour
 		int num3 = 0;
 		if (gunordefense)
 		{
-			GUI.DrawTexture(w_list_back, (Texture)list_img);
+			GUI.DrawTexture(w_list_back, list_img);
 			// Scrollbar height is set on the shared skin every frame, so it tracks w_height.
 			GUI.skin.horizontalScrollbar.fixedHeight = w_height * 0.3f;
 			GUI.skin.horizontalScrollbarThumb.fixedHeight = w_height * 0.3f;
 			// Both lists share scrollPosition, so switching tabs keeps the current horizontal
 			// offset.
 			scrollPosition = GUI.BeginScrollView(w_list_v, scrollPosition, w_list_g, GUI.skin.horizontalScrollbar, GUIStyle.none);
-			if (GUI.Button(new Rect((float)num3, w_y, w_width, w_height), string.Empty, "btn_gun1"))
+			if (GUI.Button(new Rect(num3, w_y, w_width, w_height), string.Empty, "btn_gun1"))
 			{
-				((Component)this).audio.PlayOneShot(sound_btn);
+				audio.PlayOneShot(sound_btn);
 				gunselect = 1;
 			}
 			num3 += (int)(w_width + w_space);
-			if (GUI.Button(new Rect((float)num3, w_y, w_width, w_height), string.Empty, "btn_gun2"))
+			if (GUI.Button(new Rect(num3, w_y, w_width, w_height), string.Empty, "btn_gun2"))
 			{
-				((Component)this).audio.PlayOneShot(sound_btn);
+				audio.PlayOneShot(sound_btn);
 				gunselect = 2;
 			}
 			// The lock overlay is drawn after the button, so it sits on top. The button still
 			// selects the gun, which lets the detail panel offer the unlock.
 			if (CountDisplay.game_has_w2 < 1)
 			{
-				GUI.DrawTexture(new Rect((float)num3, w_y, w_width, w_height), (Texture)lock_icon);
+				GUI.DrawTexture(new Rect(num3, w_y, w_width, w_height), lock_icon);
 			}
 			num3 += (int)(w_width + w_space);
-			if (GUI.Button(new Rect((float)num3, w_y, w_width, w_height), string.Empty, "btn_gun3"))
+			if (GUI.Button(new Rect(num3, w_y, w_width, w_height), string.Empty, "btn_gun3"))
 			{
-				((Component)this).audio.PlayOneShot(sound_btn);
+				audio.PlayOneShot(sound_btn);
 				gunselect = 3;
 			}
 			if (CountDisplay.game_has_w3 < 1)
 			{
-				GUI.DrawTexture(new Rect((float)num3, w_y, w_width, w_height), (Texture)lock_icon);
+				GUI.DrawTexture(new Rect(num3, w_y, w_width, w_height), lock_icon);
 			}
 			num3 += (int)(w_width + w_space);
-			if (GUI.Button(new Rect((float)num3, w_y, w_width, w_height), string.Empty, "btn_gun4"))
+			if (GUI.Button(new Rect(num3, w_y, w_width, w_height), string.Empty, "btn_gun4"))
 			{
-				((Component)this).audio.PlayOneShot(sound_btn);
+				audio.PlayOneShot(sound_btn);
 				gunselect = 4;
 			}
 			if (CountDisplay.game_has_w4 < 1)
 			{
-				GUI.DrawTexture(new Rect((float)num3, w_y, w_width, w_height), (Texture)lock_icon);
+				GUI.DrawTexture(new Rect(num3, w_y, w_width, w_height), lock_icon);
 			}
 			num3 += (int)(w_width + w_space);
-			if (GUI.Button(new Rect((float)num3, w_y, w_width, w_height), string.Empty, "btn_gun5"))
+			if (GUI.Button(new Rect(num3, w_y, w_width, w_height), string.Empty, "btn_gun5"))
 			{
-				((Component)this).audio.PlayOneShot(sound_btn);
+				audio.PlayOneShot(sound_btn);
 				gunselect = 5;
 			}
 			if (CountDisplay.game_has_w5 < 1)
 			{
-				GUI.DrawTexture(new Rect((float)num3, w_y, w_width, w_height), (Texture)lock_icon);
+				GUI.DrawTexture(new Rect(num3, w_y, w_width, w_height), lock_icon);
 			}
 			GUI.EndScrollView();
 		}
 		else
 		{
-			GUI.DrawTexture(w_list_back, (Texture)list_img);
+			GUI.DrawTexture(w_list_back, list_img);
 			GUI.skin.horizontalScrollbar.fixedHeight = w_height * 0.3f;
 			GUI.skin.horizontalScrollbarThumb.fixedHeight = w_height * 0.3f;
 			scrollPosition = GUI.BeginScrollView(w_list_v, scrollPosition, w_list_d, GUI.skin.horizontalScrollbar, GUIStyle.none);
-			if (GUI.Button(new Rect((float)num3, w_y, w_width, w_height), string.Empty, "btn_defense1"))
+			if (GUI.Button(new Rect(num3, w_y, w_width, w_height), string.Empty, "btn_defense1"))
 			{
-				((Component)this).audio.PlayOneShot(sound_btn);
+				audio.PlayOneShot(sound_btn);
 				defensesel = 1;
 			}
 			num3 += (int)(w_width + w_space);
-			if (GUI.Button(new Rect((float)num3, w_y, w_width, w_height), string.Empty, "btn_defense2"))
+			if (GUI.Button(new Rect(num3, w_y, w_width, w_height), string.Empty, "btn_defense2"))
 			{
-				((Component)this).audio.PlayOneShot(sound_btn);
+				audio.PlayOneShot(sound_btn);
 				defensesel = 2;
 			}
 			num3 += (int)(w_width + w_space);
-			if (GUI.Button(new Rect((float)num3, w_y, w_width, w_height), string.Empty, "btn_defense3"))
+			if (GUI.Button(new Rect(num3, w_y, w_width, w_height), string.Empty, "btn_defense3"))
 			{
-				((Component)this).audio.PlayOneShot(sound_btn);
+				audio.PlayOneShot(sound_btn);
 				defensesel = 3;
 			}
 			num3 += (int)(w_width + w_space);
-			if (GUI.Button(new Rect((float)num3, w_y, w_width, w_height), string.Empty, "btn_defense4"))
+			if (GUI.Button(new Rect(num3, w_y, w_width, w_height), string.Empty, "btn_defense4"))
 			{
-				((Component)this).audio.PlayOneShot(sound_btn);
+				audio.PlayOneShot(sound_btn);
 				defensesel = 4;
 			}
 			GUI.EndScrollView();
