@@ -188,12 +188,12 @@ public class Menu_Store : MonoBehaviour
 		PlayerWeapons.gun3_bullet = PlayerPrefs.GetInt("gun3_bullet", 0);
 		PlayerWeapons.gun4_bullet = PlayerPrefs.GetInt("gun4_bullet", 0);
 		PlayerWeapons.gun5_bullet = PlayerPrefs.GetInt("gun5_bullet", 0);
-		// Layout is derived from the screen size once, in Start. For example, at 1920x1080 this
-		// gap is 54 px and the list row is 270 px high.
-		float num = Screen.height * 0.05f;
+		// Layout is derived from the screen size once, in Start. For example, at 1920x1080 the
+		// margin is 54 px and the list row is 270 px high.
+		float margin = Screen.height * 0.05f;
 		row1H = Screen.height * 0.25f;
 		w_list_back = new Rect(0, 0, Screen.width, row1H);
-		w_list_v = new Rect(Screen.width * 0.2f / 2, num, Screen.width * 0.8f, row1H);
+		w_list_v = new Rect(Screen.width * 0.2f / 2, margin, Screen.width * 0.8f, row1H);
 		// About three tiles are visible at once. At 1920 px wide, each tile is 448 px with a 192
 		// px gap.
 		w_width = Screen.width * 0.7f / 3;
@@ -202,69 +202,69 @@ public class Menu_Store : MonoBehaviour
 		w_y = row1H * 0.1f;
 		// Scroll content width is one tile plus gap per entry: five guns, or four defences. At
 		// 1920 px this gives 3200 px and 2560 px.
-		w_list_g = new Rect(0, num, (w_width + w_space) * 5, row1H);
-		w_list_d = new Rect(0, num, (w_width + w_space) * 4, row1H);
-		float num2 = Screen.height * 0.6f;
-		float num3 = Screen.width * 0.65f;
-		// The gap is doubled here, so the detail panel starts below the list row with twice the
+		w_list_g = new Rect(0, margin, (w_width + w_space) * 5, row1H);
+		w_list_d = new Rect(0, margin, (w_width + w_space) * 4, row1H);
+		float detailH = Screen.height * 0.6f;
+		float detailW = Screen.width * 0.65f;
+		// The margin is doubled here, so the detail panel starts below the list row with twice the
 		// top margin.
-		num *= 2f;
-		detail_rect = new Rect(0, row1H + num, num3, num2);
-		detail_G = new Rect(num3 / 2 - w_width / 2, row1H + num + num2 * 0.1f, w_width, w_height);
-		float num4 = row1H + num + num2 * 0.1f + w_height;
+		margin *= 2f;
+		detail_rect = new Rect(0, row1H + margin, detailW, detailH);
+		detail_G = new Rect(detailW / 2 - w_width / 2, row1H + margin + detailH * 0.1f, w_width, w_height);
+		float textY = row1H + margin + detailH * 0.1f + w_height;
 		// The part of the detail panel below the item picture is split into four equal text rows.
-		float num5 = num2 - w_height;
-		float num6 = num5 / 4;
-		float num7 = num3 * 0.1f;
-		float num8 = num3 * 0.8f;
-		textlevel_rect = new Rect(num7, num4, num8 / 2f, num6);
-		textrange_rect = new Rect(num7, num4 + num6, num8 / 2f, num6);
+		float textAreaH = detailH - w_height;
+		float rowH = textAreaH / 4;
+		float textX = detailW * 0.1f;
+		float textW = detailW * 0.8f;
+		textlevel_rect = new Rect(textX, textY, textW / 2f, rowH);
+		textrange_rect = new Rect(textX, textY + rowH, textW / 2f, rowH);
 		// The ammo text is shifted right by one row height to leave a square for the bullet icon
 		// drawn at bullet_rect.
-		textbullet_rect = new Rect(num7 + num6, num4 + num6 + num6, num8, num6);
-		bullet_rect = new Rect(num7, num4 + num6 + num6, num6, num6);
+		textbullet_rect = new Rect(textX + rowH, textY + rowH + rowH, textW, rowH);
+		bullet_rect = new Rect(textX, textY + rowH + rowH, rowH, rowH);
 		textDFont = new GUIStyle();
-		textDFont.fontSize = (int)(num6 * 0.7f);
+		textDFont.fontSize = (int)(rowH * 0.7f);
 		textDFont.normal.textColor = Color.white;
 		// The price button takes 80% of the right half of the text area and spans two rows. The
 		// gold icon fills its top half, and the action label fills its bottom half.
-		float num9 = num8 / 2f * 0.8f;
-		float num10 = num6 * 2f * 0.8f;
-		float num11 = num7 + num8 / 2f;
-		money_rect = new Rect(num11, num4, num9, num10);
-		moneyg_rect = new Rect(num11 + 10, num4, num10 / 2f, num10 / 2f);
-		moneyt_rect = new Rect(num11 + 10 + num10 / 2f, num4, num9 - num10 / 2f, num10 / 2f);
+		float priceW = textW / 2f * 0.8f;
+		float priceH = rowH * 2f * 0.8f;
+		float priceX = textX + textW / 2f;
+		money_rect = new Rect(priceX, textY, priceW, priceH);
+		moneyg_rect = new Rect(priceX + 10, textY, priceH / 2f, priceH / 2f);
+		moneyt_rect = new Rect(priceX + 10 + priceH / 2f, textY, priceW - priceH / 2f, priceH / 2f);
 		textMFont = new GUIStyle();
-		textMFont.fontSize = (int)(num10 / 2f * 0.8f);
+		textMFont.fontSize = (int)(priceH / 2f * 0.8f);
 		textMFont.normal.textColor = Color.yellow;
-		buy_rect = new Rect(num11, num4 + num10 / 2f, num9, num10 / 2f);
+		buy_rect = new Rect(priceX, textY + priceH / 2f, priceW, priceH / 2f);
 		textBFont = new GUIStyle();
-		textBFont.fontSize = (int)(num10 / 2f * 0.8f);
+		textBFont.fontSize = (int)(priceH / 2f * 0.8f);
 		textBFont.normal.textColor = Color.magenta;
 		textBFont.alignment = TextAnchor.MiddleCenter;
 		// The life bar is a quarter of the text width and sits at the top of the picture area.
-		baselife_rect = new Rect(num7, row1H + num + num2 * 0.1f, num8 / 2f / 2f, num6 * 0.7f);
-		upgrade_rect = new Rect(num7, num4, num9, num10);
-		moneyr_rect = new Rect(num7, num4, num9, num10);
-		moneygr__rect = new Rect(num7 + 10, num4, num10 / 2f, num10 / 2f);
-		moneytr_rect = new Rect(num7 + 10 + num10 / 2f, num4, num9 - num10 / 2f, num10 / 2f);
-		buyr_rect = new Rect(num7, num4 + num10 / 2f, num9, num10 / 2f);
-		float num12 = Screen.width * 0.35f * 0.8f;
-		float num13 = Screen.width * 0.35f * 0.1f;
+		baselife_rect = new Rect(textX, row1H + margin + detailH * 0.1f, textW / 2f / 2f, rowH * 0.7f);
+		upgrade_rect = new Rect(textX, textY, priceW, priceH);
+		moneyr_rect = new Rect(textX, textY, priceW, priceH);
+		moneygr__rect = new Rect(textX + 10, textY, priceH / 2f, priceH / 2f);
+		moneytr_rect = new Rect(textX + 10 + priceH / 2f, textY, priceW - priceH / 2f, priceH / 2f);
+		buyr_rect = new Rect(textX, textY + priceH / 2f, priceW, priceH / 2f);
+		float columnW = Screen.width * 0.35f * 0.8f;
+		float columnPad = Screen.width * 0.35f * 0.1f;
 		// The right column holds three equal blocks (gold, tab switch, exit) in 80% of the panel
 		// height. The remaining 20% is split into five gaps.
-		float num14 = num2 * 0.8f / 3;
-		float num15 = num2 * 0.2f / 5;
-		float num16 = num + row1H + num15;
-		gold_rectB = new Rect(num3 + num13, num16, num14, num14);
-		gold_rectT = new Rect(num3 + num13 + num14, num16 + num14 * 0.5f - num14 * 0.3f / 2, num12 - num14, num14 * 0.3f);
+		float blockH = detailH * 0.8f / 3;
+		float blockGap = detailH * 0.2f / 5;
+		float blockY = margin + row1H + blockGap;
+		gold_rectB = new Rect(detailW + columnPad, blockY, blockH, blockH);
+		gold_rectT = new Rect(detailW + columnPad + blockH, blockY + blockH * 0.5f - blockH * 0.3f / 2, columnW - blockH, blockH * 0.3f);
 		textFont = new GUIStyle();
-		textFont.fontSize = (int)(num14 * 0.3f);
+		textFont.fontSize = (int)(blockH * 0.3f);
 		textFont.normal.textColor = Color.yellow;
-		num16 = num16 + num14 + num15;
-		change_rect = new Rect(num3 + num13, num16, num12, num14);
-		num16 = num16 + num14 + num15;
-		back_rect = new Rect(num3 + num13, num16, num12, num14);
+		blockY = blockY + blockH + blockGap;
+		change_rect = new Rect(detailW + columnPad, blockY, columnW, blockH);
+		blockY = blockY + blockH + blockGap;
+		back_rect = new Rect(detailW + columnPad, blockY, columnW, blockH);
 	}
 
 	public virtual void Update()
@@ -351,17 +351,17 @@ public class Menu_Store : MonoBehaviour
 				// The life is clamped so the bar never draws wider than its background or with
 				// negative width. For example, with basemaxHP 10000, life 5000 and a 200 px bar,
 				// the fill is 100 px.
-				float num = Mathf.Clamp(base_hp.baselive, 0, base_hp.basemaxHP);
-				float num2 = num * baselife_rect.width / base_hp.basemaxHP;
+				float life = Mathf.Clamp(base_hp.baselive, 0, base_hp.basemaxHP);
+				float lifeW = life * baselife_rect.width / base_hp.basemaxHP;
 				GUI.DrawTexture(baselife_rect, gui_hpbot);
 				// The threshold is in pixels of bar width, not a percentage of life.
-				if (num2 <= 40)
+				if (lifeW <= 40)
 				{
-					GUI.DrawTexture(new Rect(baselife_rect.x, baselife_rect.y, num2, baselife_rect.height), gui_hplow);
+					GUI.DrawTexture(new Rect(baselife_rect.x, baselife_rect.y, lifeW, baselife_rect.height), gui_hplow);
 				}
 				else
 				{
-					GUI.DrawTexture(new Rect(baselife_rect.x, baselife_rect.y, num2, baselife_rect.height), gui_hpgood);
+					GUI.DrawTexture(new Rect(baselife_rect.x, baselife_rect.y, lifeW, baselife_rect.height), gui_hpgood);
 				}
 				GUI.Label(baselife_rect, "Life", textBFont);
 				GUI.DrawTexture(detail_G, gui_defense1);
@@ -449,7 +449,7 @@ public class Menu_Store : MonoBehaviour
 		GUI.Label(back_rect, "Exit", textBFont);
 		// The x offset is accumulated as an int, so each step truncates w_width + w_space to whole
 		// pixels.
-		int num3 = 0;
+		int tileX = 0;
 		if (gunordefense)
 		{
 			GUI.DrawTexture(w_list_back, list_img);
@@ -459,13 +459,13 @@ public class Menu_Store : MonoBehaviour
 			// Both lists share scrollPosition, so switching tabs keeps the current horizontal
 			// offset.
 			scrollPosition = GUI.BeginScrollView(w_list_v, scrollPosition, w_list_g, GUI.skin.horizontalScrollbar, GUIStyle.none);
-			if (GUI.Button(new Rect(num3, w_y, w_width, w_height), string.Empty, "btn_gun1"))
+			if (GUI.Button(new Rect(tileX, w_y, w_width, w_height), string.Empty, "btn_gun1"))
 			{
 				audio.PlayOneShot(sound_btn);
 				gunselect = 1;
 			}
-			num3 += (int)(w_width + w_space);
-			if (GUI.Button(new Rect(num3, w_y, w_width, w_height), string.Empty, "btn_gun2"))
+			tileX += (int)(w_width + w_space);
+			if (GUI.Button(new Rect(tileX, w_y, w_width, w_height), string.Empty, "btn_gun2"))
 			{
 				audio.PlayOneShot(sound_btn);
 				gunselect = 2;
@@ -474,37 +474,37 @@ public class Menu_Store : MonoBehaviour
 			// selects the gun, which lets the detail panel offer the unlock.
 			if (CountDisplay.game_has_w2 < 1)
 			{
-				GUI.DrawTexture(new Rect(num3, w_y, w_width, w_height), lock_icon);
+				GUI.DrawTexture(new Rect(tileX, w_y, w_width, w_height), lock_icon);
 			}
-			num3 += (int)(w_width + w_space);
-			if (GUI.Button(new Rect(num3, w_y, w_width, w_height), string.Empty, "btn_gun3"))
+			tileX += (int)(w_width + w_space);
+			if (GUI.Button(new Rect(tileX, w_y, w_width, w_height), string.Empty, "btn_gun3"))
 			{
 				audio.PlayOneShot(sound_btn);
 				gunselect = 3;
 			}
 			if (CountDisplay.game_has_w3 < 1)
 			{
-				GUI.DrawTexture(new Rect(num3, w_y, w_width, w_height), lock_icon);
+				GUI.DrawTexture(new Rect(tileX, w_y, w_width, w_height), lock_icon);
 			}
-			num3 += (int)(w_width + w_space);
-			if (GUI.Button(new Rect(num3, w_y, w_width, w_height), string.Empty, "btn_gun4"))
+			tileX += (int)(w_width + w_space);
+			if (GUI.Button(new Rect(tileX, w_y, w_width, w_height), string.Empty, "btn_gun4"))
 			{
 				audio.PlayOneShot(sound_btn);
 				gunselect = 4;
 			}
 			if (CountDisplay.game_has_w4 < 1)
 			{
-				GUI.DrawTexture(new Rect(num3, w_y, w_width, w_height), lock_icon);
+				GUI.DrawTexture(new Rect(tileX, w_y, w_width, w_height), lock_icon);
 			}
-			num3 += (int)(w_width + w_space);
-			if (GUI.Button(new Rect(num3, w_y, w_width, w_height), string.Empty, "btn_gun5"))
+			tileX += (int)(w_width + w_space);
+			if (GUI.Button(new Rect(tileX, w_y, w_width, w_height), string.Empty, "btn_gun5"))
 			{
 				audio.PlayOneShot(sound_btn);
 				gunselect = 5;
 			}
 			if (CountDisplay.game_has_w5 < 1)
 			{
-				GUI.DrawTexture(new Rect(num3, w_y, w_width, w_height), lock_icon);
+				GUI.DrawTexture(new Rect(tileX, w_y, w_width, w_height), lock_icon);
 			}
 			GUI.EndScrollView();
 		}
@@ -514,25 +514,25 @@ public class Menu_Store : MonoBehaviour
 			GUI.skin.horizontalScrollbar.fixedHeight = w_height * 0.3f;
 			GUI.skin.horizontalScrollbarThumb.fixedHeight = w_height * 0.3f;
 			scrollPosition = GUI.BeginScrollView(w_list_v, scrollPosition, w_list_d, GUI.skin.horizontalScrollbar, GUIStyle.none);
-			if (GUI.Button(new Rect(num3, w_y, w_width, w_height), string.Empty, "btn_defense1"))
+			if (GUI.Button(new Rect(tileX, w_y, w_width, w_height), string.Empty, "btn_defense1"))
 			{
 				audio.PlayOneShot(sound_btn);
 				defensesel = 1;
 			}
-			num3 += (int)(w_width + w_space);
-			if (GUI.Button(new Rect(num3, w_y, w_width, w_height), string.Empty, "btn_defense2"))
+			tileX += (int)(w_width + w_space);
+			if (GUI.Button(new Rect(tileX, w_y, w_width, w_height), string.Empty, "btn_defense2"))
 			{
 				audio.PlayOneShot(sound_btn);
 				defensesel = 2;
 			}
-			num3 += (int)(w_width + w_space);
-			if (GUI.Button(new Rect(num3, w_y, w_width, w_height), string.Empty, "btn_defense3"))
+			tileX += (int)(w_width + w_space);
+			if (GUI.Button(new Rect(tileX, w_y, w_width, w_height), string.Empty, "btn_defense3"))
 			{
 				audio.PlayOneShot(sound_btn);
 				defensesel = 3;
 			}
-			num3 += (int)(w_width + w_space);
-			if (GUI.Button(new Rect(num3, w_y, w_width, w_height), string.Empty, "btn_defense4"))
+			tileX += (int)(w_width + w_space);
+			if (GUI.Button(new Rect(tileX, w_y, w_width, w_height), string.Empty, "btn_defense4"))
 			{
 				audio.PlayOneShot(sound_btn);
 				defensesel = 4;
@@ -754,8 +754,8 @@ public class Menu_Store : MonoBehaviour
 	/// </summary>
 	public virtual void DefenseGetUpdate()
 	{
-		int num = DefenseUpgrademoney();
-		if (num > CountDisplay.game_score)
+		int price = DefenseUpgrademoney();
+		if (price > CountDisplay.game_score)
 		{
 			return;
 		}
@@ -811,7 +811,7 @@ public class Menu_Store : MonoBehaviour
 			}
 			// This is reached only when one of the branches above made a change, or when
 			// defensesel is outside 1 to 4 with a price of 0.
-			CountDisplay.game_score -= num;
+			CountDisplay.game_score -= price;
 		}
 	}
 
