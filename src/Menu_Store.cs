@@ -859,8 +859,4 @@ public class Menu_Store : MonoBehaviour
 		FPSPlayer.userlevel = 1;
 		base_hp.baselive = 6000;
 	}
-
-	public virtual void Main()
-	{
-	}
 }

@@ -54,8 +54,4 @@ public virtual bool CanSeeTarget ()
 	return Vector3.Distance(transform.position, target.position) <= attackRange && Physics.Linecast(transform.position, target.position, out RaycastHit hit) && hit.transform == target;
 }
 
-public virtual void Main ()
-{
-}
-
 }

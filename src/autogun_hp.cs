@@ -47,8 +47,4 @@ public virtual void deadReceiver ()
 	}
 }
 
-public virtual void Main ()
-{
-}
-
 }

@@ -29,8 +29,4 @@ public virtual void Fire ()
 	
 }
 
-public virtual void Main ()
-{
-}
-
 }

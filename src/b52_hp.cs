@@ -157,8 +157,4 @@ public static void CopyTransformsRecurse ( Transform src , Transform dst  ){
 	}
 }
 
-public virtual void Main ()
-{
-}
-
 }
