@@ -23,10 +23,10 @@ using UnityEngine;
 				hit.gameObject.SendMessage ("deadReceiver", SendMessageOptions.DontRequireReceiver);
 				// Destroy takes effect at frame end, so retagging stops a second hit in the same
 				// frame from counting this box again.
-				UnityEngine.Object.Destroy (hit.gameObject);
+				Destroy (hit.gameObject);
 				hit.gameObject.tag = "Finish";
 				GetCount++;
-				if ((bool)CollectSound) AudioSource.PlayClipAtPoint (CollectSound, hit.transform.position);
+				if (CollectSound) AudioSource.PlayClipAtPoint (CollectSound, hit.transform.position);
 			}
 		}
 	}

@@ -164,7 +164,7 @@ public class Menu_Store : MonoBehaviour
 		base_hp.baselive = PlayerPrefs.GetInt("baselive", 6000);
 		// A saved base life of zero or below is replaced with 5000, so entering the store never
 		// restores an already destroyed base.
-		if (!(base_hp.baselive > 0))
+		if (base_hp.baselive <= 0)
 		{
 			base_hp.baselive = 5000;
 		}
@@ -828,7 +828,7 @@ public class Menu_Store : MonoBehaviour
 		{
 			CountDisplay.game_score -= repair_money;
 			base_hp.baselive += 5000;
-			if (!(base_hp.baselive <= base_hp.basemaxHP))
+			if (base_hp.baselive > base_hp.basemaxHP)
 			{
 				base_hp.baselive = base_hp.basemaxHP;
 				return;

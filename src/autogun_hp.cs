@@ -12,12 +12,12 @@ public class autogun_hp : MonoBehaviour
 
     public void  ApplyDamage ( float damage  )  {
 	// Hits after death return here, so DelayedDetonate is scheduled only once.
-	if (!(playerlive > 0))  return;
+	if (playerlive <= 0)  return;
 	if (enabled)
 	{
 		playerlive -= damage;
 	}
-	if (!(playerlive > 0))
+	if (playerlive <= 0)
 	{
 		ParticleEmitter p = GetComponentInChildren(typeof(ParticleEmitter)) as ParticleEmitter;
 		if (p)

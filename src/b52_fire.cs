@@ -15,7 +15,7 @@ public virtual void Fire ()
 	 
 		// lastShot starts at -10, so the first call fires at once. After that, more than
 		// reloadTime seconds must pass between shots.
-		if (!(Time.time <= reloadTime + lastShot) &&  ammoCount > 0)
+		if (Time.time > reloadTime + lastShot &&  ammoCount > 0)
 		{
 			Rigidbody instantiatedProjectile = Instantiate(projectile, transform.position, transform.rotation) as Rigidbody;
 			// The shell leaves along the launcher's z axis at initialSpeed.

@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using UnityEngine;
 
 [Serializable]
@@ -28,7 +27,7 @@ public virtual void ApplyDamage ( float damage )
 	GUIDisplayTime = 1;
 	
 	//Make sure we are not already dead or this will look sloppy.
-	if (!( playerlive > 0 ))
+	if (playerlive <= 0)
 	{	
 		return ;
 	}
@@ -49,7 +48,7 @@ public virtual void ApplyDamage ( float damage )
 		playerlive -= damage;
 	}
 	//If our health reaches zero or below, send out "deadReceiver" message.
-	if (!(playerlive > 0))
+	if (playerlive <= 0)
 	{	
 		// Later hits stop at the dead check above, so the score is awarded once along this path.
 		// Child objects with deadReceiver also get the message.
@@ -96,7 +95,7 @@ public virtual void OnGUI ()
 	GUIDisplayTime -= Time.deltaTime;
 	
 	//If our health time is below zero, we will not display a health bar.
-	if (!(GUIDisplayTime >= 0))
+	if (GUIDisplayTime < 0)
 	{
 		// OnGUI runs once per GUI event, so the timer drops by deltaTime for each event in a
 		// frame.
@@ -144,9 +143,7 @@ public static void CopyTransformsRecurse ( Transform src , Transform dst  ){
 	dst.position = src.position;
 	dst.rotation = src.rotation;
 	//We then check how many meshes are a part of the object that instantiated us.
-	IEnumerator tmp1 = dst.GetEnumerator();
-	while (tmp1.MoveNext()) {
-		Transform child = (Transform)tmp1.Current;
+	foreach (Transform child in dst) {
 		// Matches only direct children by name. Wreck children with no same-named part keep the
 		// prefab pose.
 		Transform curSrc = src.Find(child.name);

@@ -30,8 +30,8 @@ public class b52_move : MonoBehaviour {
     if(CountDisplay.game_pause)return;
     if(CanSeeTarget())
       BroadcastMessage("Fire");
-    // Written as a negated comparison so the bomber is removed once z reaches -150 or below.
-    if(!(transform.position.z>-150.0f))
+    // The bomber is removed once z reaches -150 or below.
+    if(transform.position.z<=-150.0f)
       Destroy(gameObject);
     transform.Translate(0,0,Time.deltaTime*speed);
   }
